@@ -195,9 +195,10 @@ namespace SQLiteManager
                 {
                     if (SqliteConn.State == System.Data.ConnectionState.Open)
                         SqliteConn.Close();
+
+                    iRet = -1;
                 }
 
-                // Always returns 0, even when a Fill fails; the catch sets no error code.
                 return iRet;
             }
 
@@ -247,9 +248,7 @@ namespace SQLiteManager
 
                         SQLiteCommand deleteCommand = new SQLiteCommand(strDelCmd, SqliteConn);
                         deleteCommand.Parameters.Add("@ID", DbType.Int32, 10, "ID");
-                        // The return value of UpdateDataset is ignored, so a failed adapter update
-                        // still returns 0 here.
-                        UpdateDataset(insertCommand, deleteCommand, updateCommand, dataSet, tableName);
+                        iRet = UpdateDataset(insertCommand, deleteCommand, updateCommand, dataSet, tableName);
                     }
                 }
                 catch
@@ -473,9 +472,9 @@ namespace SQLiteManager
                 }
                 catch
                 {
+                    iRet = -1;
                 }
 
-                // Always returns 0; errors while filling are ignored.
                 return iRet;
             }
 

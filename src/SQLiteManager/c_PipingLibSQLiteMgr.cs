@@ -218,7 +218,7 @@ namespace SQLiteManager
                             }
                         }
 
-                        strCmd = strCmd + "INSERT INTO " + strTableName + " SELECT * FROM t1_backup;";
+                        strCmd = strCmd + "INSERT INTO " + strTableName + "(" + string.Join(",", strOriginalColumnNames) + ") SELECT * FROM t1_backup;";
                         strCmd = strCmd + "DROP TABLE t1_backup;";
                         iRet = SQLiteHelper.ExecuteNonQuery(strCmd);
                     }
@@ -563,7 +563,11 @@ namespace SQLiteManager
                         }
                     }
                     InsertCmdInfo = InsertCmdInfo + InsertValueCmdInfo;
-                    SQLiteHelper.UpdateDataSet(UpdateCmdInfo, InsertCmdInfo, DelCmdInfo, dsSrcData, strTableName);
+                    iRet = SQLiteHelper.UpdateDataSet(UpdateCmdInfo, InsertCmdInfo, DelCmdInfo, dsSrcData, strTableName);
+                    if (iRet != 0)
+                    {
+                        break;
+                    }
                 }
             }
             catch
@@ -607,7 +611,7 @@ namespace SQLiteManager
 
                 }
                 InsertCmdInfo = InsertCmdInfo + InsertValueCmdInfo;
-                SQLiteHelper.UpdateDataSet(UpdateCmdInfo, InsertCmdInfo, DelCmdInfo,dsSrcData,strTableName,arrColumn);
+                iRet = SQLiteHelper.UpdateDataSet(UpdateCmdInfo, InsertCmdInfo, DelCmdInfo,dsSrcData,strTableName,arrColumn);
             }
             catch
             {
@@ -632,7 +636,17 @@ namespace SQLiteManager
             int iRet = -1;
             try
             {
-                DataTable dataTb = new DataTable();
+                DataTable dataTb = new DataTable(strTableName);
+                for (int i = 0; i < arrColumnName.Length; i++)
+                {
+                    dataTb.Columns.Add(arrColumnName[i]);
+                }
+                if (m_dsData == null)
+                {
+                    m_dsData = new DataSet();
+                }
+                m_dsData.Tables.Add(dataTb);
+                iRet = 0;
             }
             catch
             {
@@ -642,11 +656,26 @@ namespace SQLiteManager
         public int InsertDataTableOneRowToDataSet(string strTableName, int iRowIndex, [MarshalAs(UnmanagedType.LPArray)] string[] arrRowValue)
         {
             int iRet = -1;
+            try
+            {
+                DataTable dataTb = m_dsData.Tables[strTableName];
+                if (dataTb != null)
+                {
+                    DataRow dataRow = dataTb.NewRow();
+                    dataRow.ItemArray = arrRowValue;
+                    dataTb.Rows.InsertAt(dataRow, iRowIndex);
+                    iRet = 0;
+                }
+            }
+            catch
+            {
+            }
             return iRet;
         }
         public int CommitToDB(string strTableName)
         {
             int iRet = -1;
+            iRet = UpdateDataSet(m_dsData, new string[] { strTableName });
             return iRet;
         }
         public int SearchComponentsNumber([MarshalAs(UnmanagedType.SafeArray)] int[] arrFilter, [MarshalAs(UnmanagedType.SafeArray)]string[] arrStrFilter)
@@ -936,6 +965,7 @@ namespace SQLiteManager
         }
         public int DataRollBack()
         {
+            SQLiteHelper.DataRollBack();
             return 0;
         }
         public int EndCommit()

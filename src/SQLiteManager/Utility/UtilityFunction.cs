@@ -63,8 +63,8 @@ namespace SQLiteManager.Utility
         }
 
         /// <summary>
-        /// This returns ExecuteNonQuery's result, or -1 on any exception, such as when the table
-        /// does not exist.
+        /// This returns 0 when the table was dropped, or -1 when the DROP failed, such as when
+        /// the table does not exist.
         /// </summary>
         public static int DropTable(string strTableName)
         {
@@ -74,8 +74,9 @@ namespace SQLiteManager.Utility
             {
                 string strSql = "DROP TABLE " + QuoteSqlIdentifier(strTableName) + ";";
 
-                nRetValue = SQLiteHelper.ExecuteNonQuery(strSql);
-               
+                // For a DROP the count ExecuteNonQuery gives is not a row count, so only its
+                // failure code -1 is passed on.
+                nRetValue = SQLiteHelper.ExecuteNonQuery(strSql) == -1 ? -1 : 0;
 
             }
             catch
