@@ -82,6 +82,10 @@ namespace SQLiteManager
             /// <returns>実行結果</returns>
             public static object ExecuteScalar(string strSql)
             {
+                // While StartCommit is active, the query runs on the shared connection inside the
+                // open transaction and sees its uncommitted changes.
+                if (s_bUseCommit == true) return ExecuteScalarWithoutCommit(strSql);
+
                 // Returns null when the query fails or yields no row, so callers cannot tell these
                 // two cases apart.
                 object iRet = null;
@@ -100,8 +104,6 @@ namespace SQLiteManager
 
                         iRet = SqliteCmd.ExecuteScalar();
 
-                        // This method never checks the transaction flag, so it always opens its
-                        // own connection and commits on its own.
                         Trans.Commit();
 
                         SqliteConn.Close();
@@ -216,7 +218,9 @@ namespace SQLiteManager
             {
                 int iRet = 0;
 
-                SQLiteConnection SqliteConn = GetSQLiteConnection();
+                // While StartCommit is active, the caller's transaction connection is reused, as
+                // in the overload below, and the catch leaves it open.
+                SQLiteConnection SqliteConn = s_bUseCommit == true ? s_SqliteConn : GetSQLiteConnection();
                 try
                 {
                     if (SqliteConn != null)
@@ -229,12 +233,10 @@ namespace SQLiteManager
                             string strColumn = arrColumn[iCount];
                             if (strColumn.Equals("ID"))
                             {
-                                // Update and delete bind "@ID" to the row's ID column as an Int32
-                                // source column.
+                                // Update, insert and delete bind "@ID" to the row's ID column as an
+                                // Int32 source column.
                                 updateCommand.Parameters.Add("@ID", System.Data.DbType.Int32, 10, "ID");
-                                // The insert binds the literal text "ID" instead of a source
-                                // column, so every inserted row gets that same value.
-                                insertCommand.Parameters.AddWithValue("@ID", "ID");
+                                insertCommand.Parameters.Add("@ID", System.Data.DbType.Int32, 10, "ID");
                             }
                             else
                             {
@@ -253,7 +255,7 @@ namespace SQLiteManager
                 }
                 catch
                 {
-                    if (SqliteConn.State == System.Data.ConnectionState.Open)
+                    if (s_bUseCommit == false && SqliteConn.State == System.Data.ConnectionState.Open)
                         SqliteConn.Close();
 
                     iRet = -1;
@@ -401,10 +403,6 @@ namespace SQLiteManager
                     }
                 }
 
-                // The flag is set before the connection opens, so if Open or BeginTransaction
-                // throws, later calls are still routed to the shared connection.
-                s_bUseCommit = true;
-
                 s_SqliteConn = GetSQLiteConnection();
                 s_SqliteConn.Open();
                 // Every statement in the transaction reuses this one command and only its
@@ -412,6 +410,10 @@ namespace SQLiteManager
                 s_SqliteCmd = s_SqliteConn.CreateCommand();
                 s_SqliteCmd.Connection = s_SqliteConn;
                 s_SqliteTrans = s_SqliteConn.BeginTransaction();
+
+                // The flag is set only once the transaction is open, so if Open or
+                // BeginTransaction throws, later calls still open their own connections.
+                s_bUseCommit = true;
 
                 return 0;
             }
@@ -473,6 +475,27 @@ namespace SQLiteManager
                 catch
                 {
                     iRet = -1;
+                }
+
+                return iRet;
+            }
+
+            /// <summary>
+            /// Scalar文字列実行_コミットなし
+            /// </summary>
+            /// <param name="strSql">SQL文字列</param>
+            /// <returns>実行結果、null=失敗</returns>
+            private static object ExecuteScalarWithoutCommit(string strSql)
+            {
+                object iRet = null;
+
+                try
+                {
+                    s_SqliteCmd.CommandText = strSql;
+                    iRet = s_SqliteCmd.ExecuteScalar();
+                }
+                catch
+                {
                 }
 
                 return iRet;

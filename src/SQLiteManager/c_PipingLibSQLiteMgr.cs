@@ -414,7 +414,7 @@ namespace SQLiteManager
             catch
             {		
             }
-            return 0;
+            return iRowCount == -1 ? -1 : 0;
         }
         public int GetTableOneRowData(int iRowIndex, int iColumnCount, [MarshalAs(UnmanagedType.LPArray)] out string[] columns)
         {
@@ -982,13 +982,17 @@ namespace SQLiteManager
                 return -1;
             }
             
+            int iRet = 0;
             for (int iIdx = 0; iIdx < arrTableName.Length; iIdx++)
             {
                 string strTableName = arrTableName[iIdx];
                 string sCmd = "DELETE FROM " + strTableName;
-                SQLiteHelper.ExecuteNonQuery(sCmd);
+                if (SQLiteHelper.ExecuteNonQuery(sCmd) == -1)
+                {
+                    iRet = -1;
+                }
             }
-            return 0;
+            return iRet;
         }
         # endregion
         #region component Type subType

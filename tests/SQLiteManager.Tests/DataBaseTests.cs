@@ -7,6 +7,9 @@ namespace SQLiteManager.Tests
 {
     public class DataBaseTests
     {
+        private const string SchemaXml = "<PABackendDB><PipingLibDB Name='Notes.db'><!-- the tables -->{0}</PipingLibDB></PABackendDB>";
+        private const string RouteField = "DataType='INTEGER' IsCanNull='0' AutoIncrement='1'/><Field Name='Text' DataType='TEXT' IsCanNull='1' DEFAULT=";
+
         [Fact]
         public void J1_OpenedLibraryListsEveryTableOfTheSchema()
         {
@@ -51,6 +54,29 @@ namespace SQLiteManager.Tests
             Assert.True(mgr.IsTableExistInDataBase("Configurations_Tee"));
             Assert.True(mgr.IsTableExistInDataBase("RouteSpec_ElbowData"));
             Assert.Equal("Kept", mgr.GetTableData("Components").Rows[0]["ComponentName"]);
+        }
+
+        [Fact]
+        public void J2_SchemaWithCommentsAndIndexesBuildsAndRefusedTablesFail()
+        {
+            string strDir;
+            IPipingLibSQLiteMgr mgr = TestLibrary.Create(out strDir);
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.LoadXml(string.Format(SchemaXml, "<Table Name='Notes'><Field Name='ID' DataType='INTEGER' IsCanNull='0'/>" +
+                "<Field Name='Text' DataType='TEXT' IsCanNull='1'/><Index FieldName='Text' IndexName='IX_Notes_Text'/></Table>"));
+            mgr.SetDataBaseSource(strDir + "Notes.db");
+            Assert.Equal(0, mgr.CreateDataBaseFromXmlFile(xmlDoc, strDir));
+            Assert.True(mgr.IsTableExistInDataBase("Notes"));
+            mgr.DropTable("Notes");
+            Assert.Equal(0, mgr.CreateUnExistDataBaseTable(xmlDoc));
+            Assert.True(mgr.IsTableExistInDataBase("Notes"));
+
+            // SQLite refuses AUTOINCREMENT on a TEXT key, and a text DEFAULT without quotes
+            xmlDoc.LoadXml(string.Format(SchemaXml, "<Table Name='Bad'><PrimaryKey FieldName='Key' AutoIncrement='1'/><Field Name='Key' DataType='TEXT' IsCanNull='0'/></Table>"));
+            Assert.Equal(-1, mgr.CreateUnExistDataBaseTable(xmlDoc));
+            xmlDoc.LoadXml(string.Format(SchemaXml, "<Table Name='RouteSpec_SpecData'><PrimaryKey FieldName='ID' " + RouteField + "'no text'/></Table>" +
+                "<Table Name='RouteSpec_ElbowData'><PrimaryKey FieldName='ID' " + RouteField + "''/></Table>"));
+            Assert.Equal(-1, mgr.CreateRoutePropertiesTables(xmlDoc, strDir));
         }
     }
 }

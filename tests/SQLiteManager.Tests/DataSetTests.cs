@@ -72,10 +72,17 @@ namespace SQLiteManager.Tests
             mgr.InsertOneRowData("Components", s_arrName, new string[] { "After" });
 
             mgr.StartCommit();
-            mgr.InsertOneRowData("Components", s_arrName, new string[] { "Kept" });
+            mgr.InsertOneRowData("Components", new string[] { "ComponentName", "ComponentType" }, new string[] { "Kept", "Pipe user" });
+            mgr.InsertOneRowData("Component_Type", new string[] { "Type", "UserName" }, new string[] { "1", "Pipe user" });
+            // a count and a column-list DataSet update run inside the open transaction
+            Assert.Equal(1, mgr.SearchComponentsNumber(new int[] { 1, 0, 0, 0, 0, 0 }, new string[] { "Pipe user", "", "", "", "", "" }));
+            DataSet dsData = new DataSet();
+            mgr.FillDataSet(ref dsData, new string[] { "Components" });
+            dsData.Tables["Components"].Rows[0]["ComponentName"] = "After2";
+            Assert.Equal(0, mgr.UpdateDataSet(dsData, "Components", new string[] { "ID", "ComponentName" }));
             Assert.Equal(0, mgr.EndCommit());
 
-            Assert.Equal(new string[] { "After", "Kept" }, Names(mgr));
+            Assert.Equal(new string[] { "After2", "Kept" }, Names(mgr));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 namespace SQLiteManager.Tests
@@ -48,6 +49,8 @@ namespace SQLiteManager.Tests
             IPipingLibSQLiteMgr mgr = TestLibrary.Create();
             AddSpec(mgr, "Spec1", "50", "200");
             AddSpec(mgr, "Open", "0", "80");
+            mgr.AddNewCustomElbow("Spec1", "/lib/elbow", "SCH40", "90", 0, 0);
+            mgr.AddNewCustomElbow("Spec1", "/lib/elbow", "SCH 40", "45", 0, 0);
             mgr.InsertOneRowData("Configurations_Elbow", new string[] { "ComponentID", "ComponentSchedule", "Size1", "BendAngle", "BendRadius" },
                 new string[] { "1", "40", "2", "90", "3" });
 
@@ -65,8 +68,9 @@ namespace SQLiteManager.Tests
             Assert.Equal(0, mgr.GetRouteElbowTemplateData("Spec1", "2", out arrElbowPath, out arrElbowSch, out arrBendAngle, out arrBendRadius,
                 out arrPipePath, out arrPipeSch, out arrCouplingPath, out arrCouplingClass, out arrWeldGap, out arrStdLength,
                 out arrUseCoupling, out arrUseElbowOption, out arrFormBendOption, out arrSizeMin, out arrSizeMax, out arrUseSizeRange));
-            Assert.Equal(new string[] { "SCH 40" }, arrElbowSch);
-            Assert.Equal(new string[] { "3" }, arrBendRadius);
+            Assert.Equal(new string[] { "SCH 40", "SCH40", "SCH 40" }, arrElbowSch);
+            // no elbow configuration has the 45 degree angle
+            Assert.Equal(new string[] { "3", "3", "" }, arrBendRadius);
             Assert.Equal(new string[] { "/lib/coupling" }, arrCouplingPath);
         }
 
@@ -78,30 +82,40 @@ namespace SQLiteManager.Tests
             mgr.InsertOneRowData("Components", s_arrCompColumn, new string[] { "Pipe", "/lib/pipe" });
             mgr.InsertOneRowData("Components", s_arrCompColumn, new string[] { "Coupling", "/lib/coupling" });
             mgr.InsertOneRowData("Configurations_Elbow", new string[] { "ComponentID", "ConfigName", "ComponentSchedule", "Size1", "BendAngle" },
-                new string[] { "1", "E2-90", "SCH 40", "2.5", "90" });
+                new string[] { "1", "E2-22", "SCH 40", "2.5", "22.5" });
             mgr.InsertOneRowData("Configurations_Pipe", new string[] { "ComponentID", "ConfigName", "ComponentSchedule", "NominalDiameter" },
-                new string[] { "2", "P2 SCH40", "SCH 40", "2" });
+                new string[] { "2", "P2 SCH40", "SCH 40", "2.5" });
             mgr.InsertOneRowData("Configurations_Fitting", new string[] { "ComponentID", "ConfigName", "ComponentClass", "Size1" },
-                new string[] { "3", "C2", "CL1", "2" });
+                new string[] { "3", "C2", "CL1", "2.5" });
 
-            string strConfig;
-            Assert.Equal(0, mgr.GetRouteElbowConfigName("SCH 40", 2.5, 90, "/lib/elbow", out strConfig));
-            Assert.Equal("E2-90", strConfig);
-            Assert.Equal(0, mgr.GetRouteElbowConfigNameWithoutSch("40", 2.5, 90, "/lib/elbow", out strConfig));
-            Assert.Equal("E2-90", strConfig);
-            Assert.Equal(0, mgr.GetRoutePipeConfigName("SCH 40", 2, "/lib/pipe", out strConfig));
-            Assert.Equal("P2 SCH40", strConfig);
-            Assert.Equal(0, mgr.GetRoutePipeConfigNameWithoutSch("SCH40", 2, "/lib/pipe", out strConfig));
-            Assert.Equal("P2 SCH40", strConfig);
-            Assert.Equal(1, mgr.GetCouplingConfigFromRouteSpec("coupling", "CL1", 2, out strConfig));
-            Assert.Equal("C2", strConfig);
+            // fractional sizes and angles, under a culture that writes a decimal comma
+            CultureInfo cultureOld = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string strConfig;
+                Assert.Equal(0, mgr.GetRouteElbowConfigName("SCH 40", 2.5, 22.5, "/lib/elbow", out strConfig));
+                Assert.Equal("E2-22", strConfig);
+                Assert.Equal(0, mgr.GetRouteElbowConfigNameWithoutSch("40", 2.5, 22.5, "/lib/elbow", out strConfig));
+                Assert.Equal("E2-22", strConfig);
+                Assert.Equal(0, mgr.GetRoutePipeConfigName("SCH 40", 2.5, "/lib/pipe", out strConfig));
+                Assert.Equal("P2 SCH40", strConfig);
+                Assert.Equal(0, mgr.GetRoutePipeConfigNameWithoutSch("SCH40", 2.5, "/lib/pipe", out strConfig));
+                Assert.Equal("P2 SCH40", strConfig);
+                Assert.Equal(1, mgr.GetCouplingConfigFromRouteSpec("coupling", "CL1", 2.5, out strConfig));
+                Assert.Equal("C2", strConfig);
 
-            Assert.Equal(-1, mgr.GetRouteElbowConfigName("SCH 40", 2.5, 45, "/lib/elbow", out strConfig));
-            Assert.Equal("", strConfig);
-            Assert.Equal(-1, mgr.GetRoutePipeConfigName("SCH 80", 2, "/lib/pipe", out strConfig));
-            Assert.Equal("", strConfig);
-            Assert.Equal(-1, mgr.GetCouplingConfigFromRouteSpec("coupling", "CL2", 2, out strConfig));
-            Assert.Equal("", strConfig);
+                Assert.Equal(-1, mgr.GetRouteElbowConfigName("SCH 40", 2.5, 45, "/lib/elbow", out strConfig));
+                Assert.Equal("", strConfig);
+                Assert.Equal(-1, mgr.GetRoutePipeConfigName("SCH 80", 2.5, "/lib/pipe", out strConfig));
+                Assert.Equal("", strConfig);
+                Assert.Equal(-1, mgr.GetCouplingConfigFromRouteSpec("coupling", "CL2", 2.5, out strConfig));
+                Assert.Equal("", strConfig);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = cultureOld;
+            }
         }
     }
 }

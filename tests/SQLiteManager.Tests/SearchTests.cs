@@ -23,6 +23,7 @@ namespace SQLiteManager.Tests
                 new string[] { "7", "Elbow", "Configurations_Elbow", "CP1_Size1,CP2_Size1", "SCH 80", "4,2" },
                 new string[] { "5", "Tee", "Configurations_Tee", "CP1_Size1,CP2_Size1,CP3_Size1", "140", "2,4,6" },
                 new string[] { "12", "Cross", "Configurations_Cross", "CP1_Size1,CP2_Size1,CP3_Size1,CP4_Size1", "XS", "1,2,3,4" },
+                new string[] { "23", "Valve", "Configurations_Valves", "CP1_Size1,CP2_Size1", "150", "3,3" },
             };
             for (int i = 0; i < arrComp.Length; i++)
             {
@@ -64,6 +65,8 @@ namespace SQLiteManager.Tests
             Assert.Equal(0, Count(mgr, "Tee user", "6x2x5", null));
             Assert.Equal(1, Count(mgr, "Cross user", "4x3x1x2", null));
             Assert.Equal(0, Count(mgr, "Elbow user", "3", null));
+            Assert.Equal(1, Count(mgr, "Valve user", "3", null));
+            Assert.Equal(0, Count(mgr, "Valve user", "2", null));
             // a size with the wrong number of parts adds no size condition
             Assert.Equal(1, Count(mgr, "Elbow user", "7x8x9", null));
         }

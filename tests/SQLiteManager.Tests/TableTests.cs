@@ -38,6 +38,7 @@ namespace SQLiteManager.Tests
 
             Assert.Equal(0, mgr.ClearAllTablesData(new string[] { "Notes" }));
             Assert.Empty(mgr.GetTableData("Notes").Rows);
+            Assert.Equal(-1, mgr.ClearAllTablesData(new string[] { "Notes", "NoSuchTable" }));
 
             Assert.Equal(0, mgr.DropTable("Notes"));
             Assert.False(mgr.IsTableExistInDataBase("Notes"));

@@ -534,22 +534,26 @@ namespace SQLiteManager.Utility
                 strDiameter = string.Join("x", strDiameter.Split(new char[] { 'x' }).Select(ToSqlNumberLiteral).ToArray());
             }
 
+            // Tables with one size column compare a value with 'x' as quoted text, which keeps the
+            // SQL valid and matches no numeric size.
+            string strSingleSize = strDiameter.Contains("x") ? "'" + EscapeSqlValue(strDiameter) + "'" : strDiameter;
+
             // The table name picks how the diameter is matched. Single-size tables compare Size1,
             // and multi-port tables compare the CPn_Size1 columns. A table name not listed here
-            // adds no diameter condition, so the filter is silently ignored. This includes
-            // Configurations_Valves, which GetAllConfigTableName does return.
+            // adds no diameter condition, so the filter is silently ignored.
             switch (strConfigTableName)//推荐根据TableName来写SQL的操作，不然每一个Filter根据Component的种类类型的不同不同来设定不  同的SQL是非常繁琐的
             {
                 case "Configurations_Pipe":
                 case "Configurations_Support":
                 case "Configurations_Hanger":
                 case "Configurations_Tube":
-                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strDiameter;
+                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strSingleSize;
                     break;
                 case "Configurations_Elbow":
                 case "Configurations_Gasket":
                 case "Configurations_Reducer":
                 case "Configurations_Adapter": 
+                case "Configurations_Valves":
                     // A value with 'x' must have exactly as many parts as the fitting has ports: 2
                     // here, 3 for a tee and 4 for a cross. With any other count, no diameter
                     // condition is appended at all, so the diameter is not used to filter.
@@ -611,7 +615,7 @@ namespace SQLiteManager.Utility
                     
                     // Flanges and olets are filtered only on CP1. If an 'x' value reaches this
                     // branch, its quoted form is compared against CP1 as written.
-                    strSrcSql = strSrcSql + " and (" + strConfigTableName + ".CP1_Size1 = " + strDiameter + ")";
+                    strSrcSql = strSrcSql + " and (" + strConfigTableName + ".CP1_Size1 = " + strSingleSize + ")";
 
                     break;
                 case "Configurations_Cross":
@@ -685,12 +689,12 @@ namespace SQLiteManager.Utility
 
                     break;
                 case "Configurations_Fitting":
-                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strDiameter;
+                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strSingleSize;
 
                     break;
 
                 case "Configurations_Equipment":
-                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strDiameter;
+                    strSrcSql = strSrcSql + " and " + strConfigTableName + ".Size1 = " + strSingleSize;
 
                     break;
                   
@@ -979,9 +983,8 @@ namespace SQLiteManager.Utility
 
         
         /// <summary>
-        /// This returns a spec's elbow rows and spec rows. Elbow arrays line up by row index.
-        /// arrElbowBendRadius only gets an entry when a radius is found, so it can be shorter than
-        /// the other elbow arrays and lose that alignment.
+        /// This returns a spec's elbow rows and spec rows. Elbow arrays line up by row index;
+        /// arrElbowBendRadius holds "" for an elbow row whose radius is not found.
         /// </summary>
         public static int GetRouteElbowTemplateData(string SpecName, string size, out string[] arrElbowPath, out string[] arrElbowSchedule, out string[] arrBendAngle, out string[] arrElbowBendRadius, out string[] arrPipePath, out string[] arrPipeSchedule, out string[] arrCouplingPath, out string[] arrCouplingClass, out string[] arrWeldGap, out string[] arrStandardLength, out string[] arrUseCoupling, out int[] arrUseElbowOption, out int[] arrFormBendOption, out string[] arrSizeMin, out string[] arrSizeMax, out string[] arrUseSizeRange)
         {
@@ -1048,13 +1051,11 @@ namespace SQLiteManager.Utility
 
                 //修正strSch，如果包含SCH，去掉
                 int n = strSch.IndexOf("sch", StringComparison.InvariantCultureIgnoreCase);
-                // Any "sch" anywhere in the value causes the first four characters of the trimmed
-                // value to be removed. This assumes a prefix such as "SCH 40", which gives "40"
-                // after trimming.
+                // The first "sch", ignoring case, is removed wherever it stands, so "SCH 40",
+                // "SCH40" and "40 SCH" all give "40" after trimming.
                 if (-1 != n)
                 {
-                    strSch = strSch.Trim();
-                    strSch = strSch.Substring(4);
+                    strSch = strSch.Remove(n, 3);
                 }
                 strSch = strSch.Trim();
 
@@ -1069,10 +1070,9 @@ namespace SQLiteManager.Utility
                 List<string> arrBendRadius = null;
                 GetFieldNameList(dsl, "BendRadius", out arrBendRadius);
 
-                if (arrBendRadius.Count > 0)
-                {
-                    arrArrElbowBendRadius.Add(arrBendRadius[0]);
-                }
+                // An elbow row with no matching configuration gets an empty radius, so the radius
+                // array stays aligned with the other elbow arrays.
+                arrArrElbowBendRadius.Add(arrBendRadius.Count > 0 ? arrBendRadius[0] : "");
               
 
             }
@@ -1202,8 +1202,8 @@ namespace SQLiteManager.Utility
             // The size is rendered with en-US decimals so that a '.' separator matches the stored
             // text under any current culture.
             string strSize = convertDecimalValueToEnglishLanguageDecimalValue(size.ToString());
-            // BendAngle is formatted with the current culture, which can put a ',' into the SQL.
-            string strSql = string.Format(@"Select * from Configurations_Elbow as a, Components as b where a.ComponentSchedule = '{0}' and a.Size1 = '{1}' and a.BendAngle = {2} and b.Path = '{3}' and a.ComponentID = b.ID", EscapeSqlValue(schedule), strSize, BendAngle, EscapeSqlValue(elbowPath));
+            // BendAngle is formatted with the invariant culture, so a '.' separator reaches the SQL.
+            string strSql = string.Format(@"Select * from Configurations_Elbow as a, Components as b where a.ComponentSchedule = '{0}' and a.Size1 = '{1}' and a.BendAngle = {2} and b.Path = '{3}' and a.ComponentID = b.ID", EscapeSqlValue(schedule), strSize, BendAngle.ToString(CultureInfo.InvariantCulture), EscapeSqlValue(elbowPath));
 
             // 2.后缀
             strSql = strSql + ";";
@@ -1231,7 +1231,7 @@ namespace SQLiteManager.Utility
             string strSize = convertDecimalValueToEnglishLanguageDecimalValue(size.ToString());
             // This is the same as GetRouteElbowConfigName, except that the schedule is a substring
             // match.
-            string strSql = string.Format(@"Select * from Configurations_Elbow as a, Components as b where a.ComponentSchedule like '%{0}%' and a.Size1 = '{1}' and a.BendAngle = {2} and b.Path = '{3}' and a.ComponentID = b.ID", EscapeSqlValue(schedule), strSize, BendAngle, EscapeSqlValue(elbowPath));
+            string strSql = string.Format(@"Select * from Configurations_Elbow as a, Components as b where a.ComponentSchedule like '%{0}%' and a.Size1 = '{1}' and a.BendAngle = {2} and b.Path = '{3}' and a.ComponentID = b.ID", EscapeSqlValue(schedule), strSize, BendAngle.ToString(CultureInfo.InvariantCulture), EscapeSqlValue(elbowPath));
 
             // 2.后缀
             strSql = strSql + ";";
@@ -1256,9 +1256,9 @@ namespace SQLiteManager.Utility
         public static int GetRoutePipeConfigName(string schedule, double size,  string PipePath, out string configName)
         {
             configName = "";
-            // The size is concatenated with the current culture. It is compared numerically
-            // against NominalDiameter, not against Size1.
-            string strSql = "Select * from Configurations_Pipe as a, Components as b where a.ComponentSchedule = '" + EscapeSqlValue(schedule) + "' and a.NominalDiameter = " + size + " and b.Path = '" + EscapeSqlValue(PipePath) + "' and a.ComponentID = b.ID";
+            // The size is written with the invariant culture. It is compared numerically against
+            // NominalDiameter, not against Size1.
+            string strSql = "Select * from Configurations_Pipe as a, Components as b where a.ComponentSchedule = '" + EscapeSqlValue(schedule) + "' and a.NominalDiameter = " + size.ToString(CultureInfo.InvariantCulture) + " and b.Path = '" + EscapeSqlValue(PipePath) + "' and a.ComponentID = b.ID";
 
             // 2.后缀
             strSql = strSql + ";";
@@ -1283,7 +1283,7 @@ namespace SQLiteManager.Utility
         {
             configName = "";
             // The schedule is matched as a substring of ConfigName, not of ComponentSchedule.
-            string strSql = "Select * from Configurations_Pipe as a, Components as b where a.ConfigName like '%" + EscapeSqlValue(schedule) + "%' and a.NominalDiameter = " + size + " and b.Path = '" + EscapeSqlValue(PipePath) + "' and a.ComponentID = b.ID";
+            string strSql = "Select * from Configurations_Pipe as a, Components as b where a.ConfigName like '%" + EscapeSqlValue(schedule) + "%' and a.NominalDiameter = " + size.ToString(CultureInfo.InvariantCulture) + " and b.Path = '" + EscapeSqlValue(PipePath) + "' and a.ComponentID = b.ID";
 
             // 2.后缀
             strSql = strSql + ";";
@@ -1498,9 +1498,9 @@ namespace SQLiteManager.Utility
             int nRet = -1;
             couplingConfig = string.Empty;
 
-            // The size is stringified with the current culture and compared as quoted text against
+            // The size is written with the invariant culture and compared as quoted text against
             // Size1.
-            string strSql = "Select b.ConfigName from Components as a, Configurations_Fitting as b where a.Path like '%" + EscapeSqlValue(couplingPath) + "%' and b.ComponentClass = '" + EscapeSqlValue(couplingClass) + "' and b.Size1 = '" + couplingSize + "' and a.ID = b.ComponentID";
+            string strSql = "Select b.ConfigName from Components as a, Configurations_Fitting as b where a.Path like '%" + EscapeSqlValue(couplingPath) + "%' and b.ComponentClass = '" + EscapeSqlValue(couplingClass) + "' and b.Size1 = '" + couplingSize.ToString(CultureInfo.InvariantCulture) + "' and a.ID = b.ComponentID";
 
             DataSet dsRes = SQLiteHelper.ExecuteDataset(strSql, "myTable");
             

@@ -42,10 +42,9 @@ namespace SQLiteManager.Utility
                             return nRet;
                         }
 
-                        // ChildNodes also includes comments and text nodes, which have no
-                        // attributes, so GetNamedItem throws on them and the outer catch turns
-                        // that into -100.
-                        XmlNodeList tableNodes = dbNode.ChildNodes;
+                        // Only element children are tables; comments and text nodes between
+                        // them are skipped.
+                        XmlNodeList tableNodes = dbNode.SelectNodes("*");
 
                         foreach (XmlNode tableNode in tableNodes)
                         {
@@ -90,7 +89,7 @@ namespace SQLiteManager.Utility
 
                     foreach (XmlNode dbNode in dbNodes)
                     {
-                        XmlNodeList tableNodes = dbNode.ChildNodes;
+                        XmlNodeList tableNodes = dbNode.SelectNodes("*");
 
                         foreach (XmlNode tableNode in tableNodes)
                         {
@@ -118,10 +117,13 @@ namespace SQLiteManager.Utility
                                         }
                                     }
 
-                                    // Only the code of the last route table built is returned, so
-                                    // a failure on SpecData can be hidden by a later ElbowData
-                                    // success.
+                                    // A failed route table stops the run, so a later success
+                                    // cannot hide it.
                                     nRet = CreateRoutePropertiesTable(tableNode);
+                                    if (nRet != 0)
+                                    {
+                                        return nRet;
+                                    }
                                 }
                             }
                             catch (Exception)
@@ -160,7 +162,7 @@ namespace SQLiteManager.Utility
                     XmlNodeList dbNodes = xmlDoc.GetElementsByTagName("PipingLibDB");
                     foreach (XmlNode dbNode in dbNodes)
                     {
-                        XmlNodeList tableNodes = dbNode.ChildNodes;
+                        XmlNodeList tableNodes = dbNode.SelectNodes("*");
 
                         foreach (XmlNode tableNode in tableNodes)
                         {
@@ -211,9 +213,11 @@ namespace SQLiteManager.Utility
                 string[] arrValueType = new string[3] { strValue, strTypeName, userName };
                 if (!lstComponentName.Contains(strTypeName))
                 {
-                    // The result of InsertOneRow is ignored, so a failed insert does not stop
-                    // filling and the method still returns 0.
-                    InsertOneRow("Component_Type", arrColumnType, arrValueType);
+                    // A failed insert stops filling and returns -1.
+                    if (-1 == InsertOneRow("Component_Type", arrColumnType, arrValueType))
+                    {
+                        return -1;
+                    }
                     XmlNodeList subNodeList = tempNode.ChildNodes;
                     for (int j = 0; j < subNodeList.Count; j++)
                     {
@@ -229,7 +233,10 @@ namespace SQLiteManager.Utility
                             // IsUserAdded "0" marks rows that came from the XML.
                             string[] arrValueSubType = new string[5] { strValue, strSubTypeName, strVisioName, strVisioName, "0" };
 
-                            InsertOneRow("Component_SubType", arrColumnSubType, arrValueSubType);
+                            if (-1 == InsertOneRow("Component_SubType", arrColumnSubType, arrValueSubType))
+                            {
+                                return -1;
+                            }
                         }
                     }
                     lstComponentName.Add(strTypeName);
@@ -395,7 +402,6 @@ namespace SQLiteManager.Utility
                 List<string> strIndexFieldArray = new List<string>();
                 List<string> strIndexname = new List<string>();
                 // create table statement processes each child node in table node
-                int nNodeIndex = 1;
                 foreach (XmlNode childNode in tableNode.ChildNodes)
                 {
                     string strNodeName = childNode.Name;
@@ -435,9 +441,9 @@ namespace SQLiteManager.Utility
                             }
                         }
 
-                        // If this is the las node, we don't add a colution
+                        // If this is the last Field node, we don't add a colution
                         // after its definition
-                        if (nNodeIndex == tableNode.ChildNodes.Count)
+                        if (null == childNode.SelectSingleNode("following-sibling::Field"))
                         {
                             strCreTable += ")";
                             strCreTable += ";";
@@ -459,7 +465,6 @@ namespace SQLiteManager.Utility
                         strIndexname.Add(strIndexName);
                         // end of processing index node
                     }
-                    ++nNodeIndex;
                 }
 
                 // create indexes for tables
@@ -474,7 +479,7 @@ namespace SQLiteManager.Utility
                 }
 
                 // query the SQL
-                SQLiteHelper.ExecuteNonQuery(strCreTable);
+                nRet = SQLiteHelper.ExecuteNonQuery(strCreTable) == -1 ? -1 : 0;
                 #endregion
             }
             catch
@@ -642,7 +647,7 @@ namespace SQLiteManager.Utility
                 } // End of For
 
                 // query the SQL
-                SQLiteHelper.ExecuteNonQuery(strCreTable);
+                nRet = SQLiteHelper.ExecuteNonQuery(strCreTable) == -1 ? -1 : 0;
             }
             catch
             {
@@ -758,7 +763,6 @@ namespace SQLiteManager.Utility
                 List<string> strIndexFieldArray = new List<string>();
                 List<string> strIndexname = new List<string>();
                 // create table statement processes each child node in table node
-                int nNodeIndex = 1;
                 foreach (XmlNode childNode in tableNode.ChildNodes)
                 {
                     string strNodeName = childNode.Name;
@@ -794,9 +798,9 @@ namespace SQLiteManager.Utility
                             }
                         }
 
-                        // If this is the las node, we don't add a colution
+                        // If this is the last Field node, we don't add a colution
                         // after its definition
-                        if (nNodeIndex == tableNode.ChildNodes.Count)
+                        if (null == childNode.SelectSingleNode("following-sibling::Field"))
                         {
                             strCreTable += ")";
                             strCreTable += ";";
@@ -818,7 +822,6 @@ namespace SQLiteManager.Utility
                         strIndexname.Add(strIndexName);
                         // end of processing index node
                     }
-                    ++nNodeIndex;
                 }
 
                 // create indexes for tables
@@ -833,7 +836,7 @@ namespace SQLiteManager.Utility
                 }
 
                 // query the SQL
-                SQLiteHelper.ExecuteNonQuery(strCreTable);
+                nRet = SQLiteHelper.ExecuteNonQuery(strCreTable) == -1 ? -1 : 0;
                 #endregion
             }
             catch
