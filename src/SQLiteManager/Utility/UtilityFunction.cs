@@ -765,56 +765,56 @@ namespace SQLiteManager.Utility
         {
             string strConfigDataBaseName = "";
 
-            switch (compType)
+            switch ((e_DataBaseCompTypes)compType)
             {
-                case 1:
+                case e_DataBaseCompTypes.e_DBPipe:
                     strConfigDataBaseName = "Configurations_Pipe";
                     break;
-                case 25:                   
+                case e_DataBaseCompTypes.e_DBTube:
                     strConfigDataBaseName = "Configurations_Tube";
                     break;
-                case 7:                    
+                case e_DataBaseCompTypes.e_DBElbow:
                     strConfigDataBaseName = "Configurations_Elbow";
                     break;
-                case 5:                   
+                case e_DataBaseCompTypes.DBTee:
                     strConfigDataBaseName = "Configurations_Tee";
                     break;
-                case 8:                    
+                case e_DataBaseCompTypes.e_DBReducer:
                     strConfigDataBaseName = "Configurations_Reducer";
                     break;
-                case 3: 
+                case e_DataBaseCompTypes.e_DBFlange:
                    
                     strConfigDataBaseName = "Configurations_Flange";
                     break;
-                case 12: 
+                case e_DataBaseCompTypes.e_DBCross:
                    
                     strConfigDataBaseName = "Configurations_Cross";
                     break;
-                case 13:                   
+                case e_DataBaseCompTypes.e_DBReducingCross:
                     strConfigDataBaseName = "Configurations_Cross";
                     break;
-                case 15:                   
+                case e_DataBaseCompTypes.e_DBSupport:
                     strConfigDataBaseName = "Configurations_Support";
                     break;
-                case 20:                 
+                case e_DataBaseCompTypes.e_DBHanger:
                     strConfigDataBaseName = "Configurations_Hanger";
                     break;
-                case 4:                   
+                case e_DataBaseCompTypes.e_DBOlet:
                     strConfigDataBaseName = "Configurations_Olet";
                     break;
-                case 19:                    
+                case e_DataBaseCompTypes.e_DBOtherFittings:
                     strConfigDataBaseName = "Configurations_Fitting";
                     break;
-                case 23:                   
+                case e_DataBaseCompTypes.e_DBValves:
                     strConfigDataBaseName = "Configurations_Valves";
                     break;
-                case 16:                    
+                case e_DataBaseCompTypes.e_DBEquipment:
                     strConfigDataBaseName = "Configurations_Equipment";
                     break;
-                case 22:                    
+                case e_DataBaseCompTypes.e_DBGasket:
                     strConfigDataBaseName = "Configurations_Gasket";
                     break;
-                case 11:                  
+                case e_DataBaseCompTypes.e_DBAdapter:
                     strConfigDataBaseName = "Configurations_Adapter";
                     break;
             }
