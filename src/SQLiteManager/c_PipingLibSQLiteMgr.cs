@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Reflection;
 using System.Data;
-using System.Data.SqlClient;
 using SQLiteManager.ComDB;
 using SQLiteManager.Utility;
 
