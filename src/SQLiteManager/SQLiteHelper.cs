@@ -25,7 +25,7 @@ namespace SQLiteManager
             /// <returns>SQLite接続ストリング取得</returns>
             private static SQLiteConnection GetSQLiteConnection()
             {
-                return new SQLiteConnection(string.Format("Data Source={0 };Pooling=true;FailIfMissing=false", ConnectionStringLocalDB));
+                return new SQLiteConnection(string.Format("Data Source={0};Pooling=true;FailIfMissing=false", ConnectionStringLocalDB));
             }
 
             /// <summary>
