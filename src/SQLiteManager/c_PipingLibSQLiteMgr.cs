@@ -1107,7 +1107,7 @@ namespace SQLiteManager
                     if (dtSet != null)
                     {
                         DataTable dtSubTable = dtSet.Tables["Component_SubType"];
-                        if (dtSubTable.Rows.Count == 1 && dtSubTable.Rows.Count == 1)
+                        if (dtSubTable.Rows.Count == 1)
                         {
                             iSubType = Convert.ToInt32(dtSubTable.Rows[0]["SubType"]);
                         }
@@ -1138,7 +1138,7 @@ namespace SQLiteManager
                 if (dtSet != null)
                 {
                     DataTable dtSubTable = dtSet.Tables["Component_SubType"];
-                    if (dtSubTable.Rows.Count == 1 && dtSubTable.Rows.Count == 1)
+                    if (dtSubTable.Rows.Count == 1)
                     {
                         iSubType = Convert.ToInt32(dtSubTable.Rows[0]["SubType"]);
                     }

@@ -1550,11 +1550,11 @@ namespace SQLiteManager.Utility
             // The booleans are stored as 1 or 0. GetRouteSpecPipeData reads them with
             // Convert.ToBoolean, which does not accept "1".
             string strSql = "Insert into RouteSpec_SpecData (SpecName, PipePath, PipeSchedule, CouplingPath, CouplingClass, WeldGap, StandardLength, UseCoupling, SizeMin, SizeMax, SizeRange) values ('" + EscapeSqlValue(specName) + "','" + EscapeSqlValue(pipePath) + "','" + EscapeSqlValue(pipeSchedule) + "','" + EscapeSqlValue(couplingName) + "','" + EscapeSqlValue(couplingClass) + "','" + EscapeSqlValue(weldGap) + "','" + EscapeSqlValue(stdLength) + "'," + bCoupling + ",'" + EscapeSqlValue(sizeMin) + "','" + EscapeSqlValue(sizeMax) + "'," + bSizeRever + ")";
-            DataSet ds = SQLiteHelper.ExecuteDataset(strSql, "myTable");
+            SQLiteHelper.ExecuteDataset(strSql, "myTable");
 
 
             string strSql1 = "Insert into RouteSpec_ElbowData (SpecName,ElbowPath,Schedule,BendAngle,UseElbowOption,FormBendOption) values ('" + EscapeSqlValue(specName) + "','" + EscapeSqlValue(defaultElbowName) + "','" + EscapeSqlValue(elbowSchedule) + "','" + EscapeSqlValue(bendAngle) + "'," + useElbowOption + "," + formBendOption + ")";
-            DataSet ds1 = SQLiteHelper.ExecuteDataset(strSql1, "myTable");
+            SQLiteHelper.ExecuteDataset(strSql1, "myTable");
            
             nRet = 1;
 
@@ -1570,7 +1570,7 @@ namespace SQLiteManager.Utility
             int nRet = -1;
 
             string strSql1 = "Insert into RouteSpec_ElbowData (SpecName,ElbowPath,Schedule,BendAngle,UseElbowOption,FormBendOption) values ('" + EscapeSqlValue(specName) + "','" + EscapeSqlValue(customElbowName) + "','" + EscapeSqlValue(customElbowSchedule) + "','" + EscapeSqlValue(customBendAngle) + "'," + useCustomElbowOption + "," + formBendOption + ")";
-            DataSet ds1 = SQLiteHelper.ExecuteDataset(strSql1, "myTable");
+            SQLiteHelper.ExecuteDataset(strSql1, "myTable");
 
             nRet = 1;
 
@@ -1590,11 +1590,11 @@ namespace SQLiteManager.Utility
             // 1.…get value…
             string strSql = "Delete from RouteSpec_SpecData where SpecName = '" + EscapeSqlValue(specName) + "'";
 
-            DataSet dsRes = SQLiteHelper.ExecuteDataset(strSql, "myTable");
+            SQLiteHelper.ExecuteDataset(strSql, "myTable");
 
             strSql = "Delete from RouteSpec_ElbowData where SpecName = '" + EscapeSqlValue(specName) + "'";
 
-            dsRes = SQLiteHelper.ExecuteDataset(strSql, "myTable");
+            SQLiteHelper.ExecuteDataset(strSql, "myTable");
           
 
             nRet = 1;
