@@ -50,15 +50,15 @@ namespace SQLiteManager
                 {
                     return iRet;
                 }
-                DataTable dsTbale = dsData.Tables["sqlite_master"];
-                if(dsTbale == null)
+                DataTable dtTable = dsData.Tables["sqlite_master"];
+                if(dtTable == null)
                 {
                     return iRet;
                 }
                 List<string> strArrList = new List<string>();
-                for(int i = 0; i < dsTbale.Rows.Count;i++ )
+                for(int i = 0; i < dtTable.Rows.Count;i++ )
                 {
-                    string strTableName = dsTbale.Rows[i]["name"].ToString();
+                    string strTableName = dtTable.Rows[i]["name"].ToString();
                     strArrList.Add(strTableName);
                 }
                 arrTableName = strArrList.ToArray();
@@ -1019,10 +1019,10 @@ namespace SQLiteManager
         {
             strCompType = "";
             string strCmd = "select * from Component_Type where Type = " + iCompType.ToString() + ";";
-            DataSet dt = SQLiteHelper.ExecuteDataset(strCmd, "Component_Type");
-            if(dt != null)
+            DataSet dtSet = SQLiteHelper.ExecuteDataset(strCmd, "Component_Type");
+            if(dtSet != null)
             {
-                DataTable dtTable = dt.Tables["Component_Type"];
+                DataTable dtTable = dtSet.Tables["Component_Type"];
                 if(dtTable.Rows.Count == 1)
                 {
                     strCompType = dtTable.Rows[0]["UserName"].ToString();
@@ -1035,10 +1035,10 @@ namespace SQLiteManager
         {
             strTypeFitDesp = "";
             string strCmd = "select * from Component_Type where Type = " + iCompType.ToString() + ";";
-            DataSet dt = SQLiteHelper.ExecuteDataset(strCmd, "Component_Type");
-            if (dt != null)
+            DataSet dtSet = SQLiteHelper.ExecuteDataset(strCmd, "Component_Type");
+            if (dtSet != null)
             {
-                DataTable dtTable = dt.Tables["Component_Type"];
+                DataTable dtTable = dtSet.Tables["Component_Type"];
                 if (dtTable.Rows.Count == 1)
                 {
                     strTypeFitDesp = dtTable.Rows[0]["FittingDescription"].ToString();
@@ -1052,10 +1052,10 @@ namespace SQLiteManager
             strSubTypeFitDesp = "";
             string strCmd = "select * from Component_SubType where Type = " + iCompType.ToString()
                     + " and SubType = " + iCompSubType.ToString() + ";";
-            DataSet dt = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
-            if (dt != null)
+            DataSet dtSet = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
+            if (dtSet != null)
             {
-                DataTable dtTable = dt.Tables["Component_SubType"];
+                DataTable dtTable = dtSet.Tables["Component_SubType"];
                 if (dtTable.Rows.Count == 1)
                 {
                     strSubTypeFitDesp = dtTable.Rows[0]["FittingDescription"].ToString();
@@ -1070,10 +1070,10 @@ namespace SQLiteManager
             strCompSubType = "";
             string strCmd = "select * from Component_SubType where Type = " + iCompType.ToString()
                     + " and SubType = " + iCompSubType.ToString() + ";";
-            DataSet dt = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
-            if (dt != null)
+            DataSet dtSet = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
+            if (dtSet != null)
             {
-                DataTable dtTable = dt.Tables["Component_SubType"];
+                DataTable dtTable = dtSet.Tables["Component_SubType"];
                 if (dtTable.Rows.Count == 1)
                 {
                     strCompSubType = dtTable.Rows[0]["UserName"].ToString();
@@ -1272,10 +1272,10 @@ namespace SQLiteManager
                     {
                         // 判断是否存在bComTypeTable或者bCompSubTypeTable，从Component_SubType中查看是否存在IsUserAdded列
                         string strCmd = "select * from Component_SubType;";
-                        DataSet dt = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
-                        if (dt != null)
+                        DataSet dtSet = SQLiteHelper.ExecuteDataset(strCmd, "Component_SubType");
+                        if (dtSet != null)
                         {
-                            DataTable dtTable = dt.Tables["Component_SubType"];
+                            DataTable dtTable = dtSet.Tables["Component_SubType"];
                             if (dtTable.Columns.Contains("IsUserAdded") && dtTable.Rows.Count > 0)
                             {
                                 bRet = true;

@@ -1531,10 +1531,10 @@ namespace SQLiteManager.Utility
                 bCoupling = 1;
             }
 
-            int bSizeRever = 0;
+            int bSizeRange = 0;
             if (useSizeRange)
             {
-                bSizeRever = 1;
+                bSizeRange = 1;
             }
 
             if (weldGap == string.Empty)
@@ -1549,7 +1549,7 @@ namespace SQLiteManager.Utility
 
             // The booleans are stored as 1 or 0. GetRouteSpecPipeData reads them with
             // Convert.ToBoolean, which does not accept "1".
-            string strSql = "Insert into RouteSpec_SpecData (SpecName, PipePath, PipeSchedule, CouplingPath, CouplingClass, WeldGap, StandardLength, UseCoupling, SizeMin, SizeMax, SizeRange) values ('" + EscapeSqlValue(specName) + "','" + EscapeSqlValue(pipePath) + "','" + EscapeSqlValue(pipeSchedule) + "','" + EscapeSqlValue(couplingName) + "','" + EscapeSqlValue(couplingClass) + "','" + EscapeSqlValue(weldGap) + "','" + EscapeSqlValue(stdLength) + "'," + bCoupling + ",'" + EscapeSqlValue(sizeMin) + "','" + EscapeSqlValue(sizeMax) + "'," + bSizeRever + ")";
+            string strSql = "Insert into RouteSpec_SpecData (SpecName, PipePath, PipeSchedule, CouplingPath, CouplingClass, WeldGap, StandardLength, UseCoupling, SizeMin, SizeMax, SizeRange) values ('" + EscapeSqlValue(specName) + "','" + EscapeSqlValue(pipePath) + "','" + EscapeSqlValue(pipeSchedule) + "','" + EscapeSqlValue(couplingName) + "','" + EscapeSqlValue(couplingClass) + "','" + EscapeSqlValue(weldGap) + "','" + EscapeSqlValue(stdLength) + "'," + bCoupling + ",'" + EscapeSqlValue(sizeMin) + "','" + EscapeSqlValue(sizeMax) + "'," + bSizeRange + ")";
             SQLiteHelper.ExecuteDataset(strSql, "myTable");
 
 
@@ -1607,9 +1607,9 @@ namespace SQLiteManager.Utility
         /// becoming "". A missing column throws an ArgumentException. A null or empty DataSet gives
         /// an empty list.
         /// </summary>
-        static private int GetFieldNameList(DataSet ds, string fieldName, out List<string> arrConfigName)
+        static private int GetFieldNameList(DataSet ds, string fieldName, out List<string> arrFieldValue)
         {
-            arrConfigName = new List<string>();
+            arrFieldValue = new List<string>();
 
             if (ds != null)
             {
@@ -1619,7 +1619,7 @@ namespace SQLiteManager.Utility
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         string strTemp = dt.Rows[i][fieldName].ToString();
-                        arrConfigName.Add(strTemp);
+                        arrFieldValue.Add(strTemp);
                     }
                 }
             }
